@@ -89,7 +89,8 @@ namespace Enviropad
             // remove the picture box
             pictureBox.Controls.Remove(pictureBox);
 
-            // destroy picture box
+            // destroy the captured picture and the picture box
+            pictureBox.Image.Dispose();
             pictureBox.Dispose();
             pictureBox = null;
         }

@@ -58,8 +58,10 @@ namespace Enviropad
                 // If the key is missing, OpenSubKey returns null and the next line throws, so the
                 // catch returns false. True only needs a Version value to exist; its content is
                 // never checked.
-                RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v3.5");
-                String vers = rk.GetValue("Version").ToString();
+                using (RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v3.5"))
+                {
+                    String vers = rk.GetValue("Version").ToString();
+                }
             }
             catch
             {
