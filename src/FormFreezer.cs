@@ -18,10 +18,10 @@ namespace Enviropad
         private int FreezeCount = 0;
 
         // create constructor
-        public FormFreezer(Form form, Form form2, Boolean freezeIt)
+        public FormFreezer(Form form, Form outerform, Boolean freezeIt)
         {
             this.form = form;
-            this.outerform = form2;
+            this.outerform = outerform;
             if (freezeIt)
                 this.Freeze();
         }

@@ -126,12 +126,12 @@ namespace Enviropad
             listData.Tables.Clear();
             listData.Tables.Add();
             DataColumn idColumn = new DataColumn("entryID", System.Type.GetType("System.Int32"));
-            DataColumn tempColumn = new DataColumn("entryName", System.Type.GetType("System.String"));
+            DataColumn nameColumn = new DataColumn("entryName", System.Type.GetType("System.String"));
             DataColumn minColumn = new DataColumn("minVal", System.Type.GetType("System.Double"));
             DataColumn maxColumn = new DataColumn("maxVal", System.Type.GetType("System.Double"));
             DataColumn soColumn = new DataColumn("so", System.Type.GetType("System.Int32"));
             listData.Tables[0].Columns.Add(idColumn);
-            listData.Tables[0].Columns.Add(tempColumn);
+            listData.Tables[0].Columns.Add(nameColumn);
             listData.Tables[0].Columns.Add(minColumn);
             listData.Tables[0].Columns.Add(maxColumn);
             listData.Tables[0].Columns.Add(soColumn);
@@ -188,14 +188,14 @@ namespace Enviropad
         {
             Boolean padFound = false;
             DriveInfo[] drivesInfo = DriveInfo.GetDrives();
-            DriveInfo droid = null;
+            DriveInfo device = null;
             foreach (DriveInfo d in drivesInfo)
             {
                 try
                 {
                     if (d.VolumeLabel.ToLower().Contains("enviropad") || d.Name.ToLower().Contains("enviropad"))
                     {
-                        droid = d;
+                        device = d;
                         padFound = true;
                         break;
                     }
@@ -208,7 +208,7 @@ namespace Enviropad
                 return null;
             }
             else
-                return droid;
+                return device;
         }
         private static int m_bwidth;
         private static int m_tbar;
