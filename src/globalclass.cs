@@ -60,7 +60,7 @@ namespace Enviropad
                 // never checked.
                 using (RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v3.5"))
                 {
-                    String vers = rk.GetValue("Version").ToString();
+                    rk.GetValue("Version").ToString();
                 }
             }
             catch
